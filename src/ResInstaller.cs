@@ -53,12 +53,12 @@ namespace ResourcesFS
                 }
                 catch (Exception ezip)
                 {
-                    // The error is only shown and then swallowed, so the installation carries on
-                    // even if nothing was unpacked.
+                    // The error is shown and handed on to the host, which then rolls the installation back.
                     MessageBox.Show(ezip.Message.ToString());
+                    throw new InstallException(ezip.Message, ezip);
                 }
             }
-			catch (Exception ce)
+			catch (Exception ce) when (!(ce is InstallException))
 			{
                 MessageBox.Show("File-Copy-Error:" + Environment.NewLine + ce.Message.ToString(), "File-Copy-Error", MessageBoxButtons.OK, MessageBoxIcon.Error); 
             }

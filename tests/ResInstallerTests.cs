@@ -1,4 +1,7 @@
+using System.Configuration.Install;
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
 
@@ -33,6 +36,14 @@ namespace ResourcesFS
 			Run("Install");
 			Assert.Equal("a", File.ReadAllText(Path.Combine(target, "A.txt")));
 			Assert.Equal("b", File.ReadAllText(Path.Combine(target, "Sub Dir", "B.txt")));
+		}
+
+		[Fact]
+		public void InstallHandsBrokenArchiveToHost()
+		{
+			File.WriteAllText(Path.Combine(source, "resourceDesc.vdt"), "no zip");
+			Application.Idle += (s, e) => { if (Application.OpenForms.Count > 0) Application.OpenForms[0].Close(); };
+			Assert.IsType<InstallException>(Assert.Throws<TargetInvocationException>(() => Run("Install")).InnerException);
 		}
 
 		[Theory]
