@@ -46,10 +46,10 @@ namespace ResourcesFS
                 {
                     // Unzip datei
                     copyFrom = System.IO.Path.Combine(copyFrom, "resourceDesc.vdt");
-                    FastZip m_fz = new FastZip();                                      
+                    FastZip fastZip = new FastZip();                                      
                     // An empty file filter makes FastZip extract every entry of the archive into
                     // the target folder, keeping its folder structure.
-                    m_fz.ExtractZip(copyFrom, copyTo, "");
+                    fastZip.ExtractZip(copyFrom, copyTo, "");
                 }
                 catch (Exception ezip)
                 {
