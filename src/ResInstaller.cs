@@ -54,13 +54,13 @@ namespace ResourcesFS
                 catch (Exception ezip)
                 {
                     // The error is shown and handed on to the host, which then rolls the installation back.
-                    MessageBox.Show(ezip.Message.ToString());
+                    MessageBox.Show(ezip.Message);
                     throw new InstallException(ezip.Message, ezip);
                 }
             }
 			catch (Exception ce) when (!(ce is InstallException))
 			{
-                MessageBox.Show("File-Copy-Error:" + Environment.NewLine + ce.Message.ToString(), "File-Copy-Error", MessageBoxButtons.OK, MessageBoxIcon.Error); 
+                MessageBox.Show("File-Copy-Error:" + Environment.NewLine + ce.Message, "File-Copy-Error", MessageBoxButtons.OK, MessageBoxIcon.Error); 
             }
 		}
 		private void ALADINInstallerClass_RollBack(object sender, InstallEventArgs e)
